@@ -334,8 +334,8 @@ public class SkaterCamera : MonoBehaviour
 	
 		DealLiChen((int)(mRole.transform.position.x - mStartPos));
 		
-		// The score, not the distance, is what gets stored through SetDistance.
-		GlobalScript.SetDistance(iScore);
+		// The distance is stored; RidderGlobalVar adds the coins to it for the score.
+		GlobalScript.SetDistance(GetDis());
 
 
 

@@ -439,6 +439,9 @@ public class SkaterControl : MonoBehaviour {
 	
 	public void SetPause()
 	{
+		// Already paused: the saved velocity and the state to return to are kept.
+		if(getState()==RoleState.PAUSE)
+			return;
 		// The velocity is saved only when the body is live, because in START, GAMEOVER and
 		// GAMELEAVE it is already kinematic. CancelPause uses the same state test when it
 		// restores, so the two lists must match.
@@ -450,8 +453,6 @@ public class SkaterControl : MonoBehaviour {
 			rigidbody.isKinematic = true;
 		}
 		
-		// Calling this twice in a row stores PAUSE as the old state, and resuming would then stay
-		// paused.
 		mOldState = getState();
 		setState(RoleState.PAUSE);
 		

@@ -29,9 +29,10 @@ public class SkaterOver : MonoBehaviour
 		GameObject gameObject = GameObject.Find("GlobalOb");
 		this.audio = gameObject.GetComponent<AudioSource>();
 		this.GlobalScript = (RidderGlobalVar)gameObject.GetComponent(typeof(RidderGlobalVar));
-		// Unlike StartGame, InitAndroidCall is never run here, so the activity and class handles
-		// keep their default value when the JNI helpers below use them.
+		// As in StartGame, the thread is attached and the Java handles are looked up before the
+		// JNI helpers below use them.
 		AndroidJNI.AttachCurrentThread();
+		this.InitAndroidCall();
 	}
 
 	private void DisplayAd(bool bdis)
@@ -63,7 +64,7 @@ public class SkaterOver : MonoBehaviour
 		IntPtr intPtr = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
 		IntPtr staticFieldID = AndroidJNI.GetStaticFieldID(intPtr, "currentActivity", "Landroid/app/Activity;");
 		this.obj_Activity = AndroidJNI.GetStaticObjectField(intPtr, staticFieldID);
-		this.cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/eltania/game/riderhero/UnityActive");
+		this.cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive");
 	}
 
 	private void SubmitData(int Score, int Num)

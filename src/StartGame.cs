@@ -62,7 +62,6 @@ public class StartGame : MonoBehaviour
 		IntPtr intPtr = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
 		IntPtr staticFieldID = AndroidJNI.GetStaticFieldID(intPtr, "currentActivity", "Landroid/app/Activity;");
 		this.obj_Activity = AndroidJNI.GetStaticObjectField(intPtr, staticFieldID);
-		// The class path here differs from the one SkaterOver looks up.
 		this.cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive");
 	}
 

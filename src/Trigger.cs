@@ -32,6 +32,11 @@ public class Trigger : MonoBehaviour
 	{
 	}
 
+	private void OnTriggerEnter(Collider obj)
+	{
+		this.DealCollider(obj, base.gameObject);
+	}
+
 	public void DealCollider(Collider obj, GameObject go)
 	{
 		// Only objects whose name contains "Role" that hit a trigger named "Trig1" count.
