@@ -113,6 +113,10 @@ public partial class Host
 		case "move":
 			Transform t = Find(w[1]).transform;
 			t.position = new Vector3(Number(w[2]), Number(w[3]), t.position.z);
+			if (w.Length > 4)
+				t.eulerAngles = new Vector3(t.eulerAngles.x, t.eulerAngles.y, Number(w[4]));
+			if (w.Length > 6)
+				t.rigidbody.velocity = new Vector3(Number(w[5]), Number(w[6]), t.rigidbody.velocity.z);
 			break;
 		case "ground":
 			foreach (string wheel in new[] { "front", "back" })

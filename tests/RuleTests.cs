@@ -59,8 +59,7 @@ public class SkaterControlRules : HostTest
 	{
 		Ride(0);
 		Assert.Contains("NormalFace", host.Do("tap fire"));
-		GameObject.Find("Role").transform.eulerAngles = new Vector3(0, 0, 20);
-		Assert.Contains("AngryFace", host.Do("wait 0.1"));
+		Assert.Contains("AngryFace", host.Do("move Role 3000 0 20"));
 		Assert.Contains("HappyFace", host.Do("ground off"));
 		Assert.Contains("SadFace", host.Do("hit Rock"));
 	}
@@ -145,7 +144,7 @@ public class SkaterControlRules : HostTest
 	{
 		SkaterControl skater = Ride(0);
 		host.Do("tap fire");
-		GameObject.Find("Role").transform.eulerAngles = new Vector3(0, 0, 20);
+		host.Do("move Role 3000 0 20");
 		host.Do("tap jump");
 		string trick = host.Do("ground off");
 		Assert.Matches("Role:Ef_(Rotateb|Back|Front)", trick);
@@ -153,6 +152,11 @@ public class SkaterControlRules : HostTest
 		host.Do("send Role Num2Mid");
 		Assert.Equal(score + 300, skater.getScore());
 		Assert.NotNull(GameObject.Find("ANumThree(Clone)"));
+
+		host.Do("ground on");
+		host.Do("move Role 3500 0 0 300 0");
+		host.Do("tap jump");
+		Assert.Matches("Role:Ef_(Ce|Hand)", host.Do("ground off"));
 	}
 }
 
