@@ -33,10 +33,12 @@ public partial class Host
 		Run(1);
 	}
 
-	// One frame: time advances; Awake once, Start before the first Update; Update, FixedUpdate,
-	// OnGUI; due destroys; then a requested load. True when a scene was loaded.
+	// One frame: time advances and the last frame's local JNI references are gone; Awake once, Start
+	// before the first Update; Update, FixedUpdate, OnGUI twice; due destroys; then a requested load.
+	// True when a scene was loaded.
 	private bool Step()
 	{
+		AndroidJNI.DropLocalRefs();
 		Time.deltaTime = 1f / 30;
 		Time.time += Time.deltaTime;
 		GUI.drawn.Clear();
@@ -59,17 +61,20 @@ public partial class Host
 				}
 			}
 		}
-		foreach (string message in new[] { "Update", "FixedUpdate", "OnGUI" })
+		string[] messages = { "Update", "FixedUpdate", "OnGUI", "OnGUI" };
+		for (int m = 0; m < messages.Length; m++)
 		{
+			// The first OnGUI is the layout pass, the second the repaint pass.
+			Event.current.type = m == 2 ? EventType.Layout : EventType.Repaint;
 			foreach (GameObject go in objects.Where(GameObject.live.Contains))
-				go.SendMessage(message);
+				go.SendMessage(messages[m]);
 		}
 		GUI.tap = null;
 		Input.keyDown = KeyCode.None;
 		foreach (KeyValuePair<Object, float> due in Object.delayed.Where(d => d.Value <= Time.time).ToList())
 		{
 			Object.delayed.Remove(due);
-			Object.Destroy(due.Key);
+			Object.DestroyImmediate(due.Key);
 		}
 		object requested = Application.requested;
 		if (requested == null)
@@ -80,7 +85,7 @@ public partial class Host
 		if (!scenes.TryGetValue(name, out build))
 			throw new ArgumentException("no scene named '" + name + "'");
 		foreach (GameObject go in GameObject.live.Where(go => !go.kept).ToList())
-			Object.Destroy(go);
+			Object.DestroyImmediate(go);
 		scene = name;
 		build();
 		return true;

@@ -29,7 +29,7 @@ public class AudioManage : MonoBehaviour {
 		source.pitch = pitch;
 		source.Play();
 		//声音结束后销毁辅助对象
-		Destroy(go, clip.length);
+		Destroy(go, clip.length / System.Math.Abs(pitch));
 		return source;
 	}
 	
@@ -74,7 +74,7 @@ public class AudioManage : MonoBehaviour {
 		source.pitch = pitch;
 		source.Play();
 		//delegating the destruction of this new object to the Destroy function.
-		Destroy(go, clip.length);
+		Destroy(go, clip.length / System.Math.Abs(pitch));
 		return source;
 	}
 

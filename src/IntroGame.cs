@@ -37,9 +37,14 @@ public	class	IntroGame : MonoBehaviour
 	void InitAndroidCall(){		
 		System.IntPtr	cls_UnityPlayer=AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
 		System.IntPtr	fid_activity=AndroidJNI.GetStaticFieldID(cls_UnityPlayer,"currentActivity","Landroid/app/Activity;");		
-		obj_Activity=AndroidJNI.GetStaticObjectField(cls_UnityPlayer,fid_activity);
+		obj_Activity=AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer,fid_activity));
 		//Then configure necessary Unity stuff
-		cls_OurAppNameActivityClass= AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive");
+		cls_OurAppNameActivityClass= AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive"));
+	}
+
+	void OnDestroy(){
+		AndroidJNI.DeleteGlobalRef(obj_Activity);
+		AndroidJNI.DeleteGlobalRef(cls_OurAppNameActivityClass);
 	}
 
 	void DisplayAd(bool	bdis){

@@ -77,9 +77,9 @@ public class Over : MonoBehaviour
 	void InitAndroidCall(){		
 		System.IntPtr	cls_UnityPlayer=AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
 		System.IntPtr	fid_activity=AndroidJNI.GetStaticFieldID(cls_UnityPlayer,"currentActivity","Landroid/app/Activity;");		
-		obj_Activity=AndroidJNI.GetStaticObjectField(cls_UnityPlayer,fid_activity);
+		obj_Activity=AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer,fid_activity));
 		//Then configure necessary Unity stuff
-		cls_OurAppNameActivityClass= AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive");
+		cls_OurAppNameActivityClass= AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive"));
 	}
 	void DisplayAd(bool	bdis){
 		System.IntPtr GoAdID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd",
@@ -109,6 +109,8 @@ public class Over : MonoBehaviour
 
 	void OnDestroy(){
 		DisplayAd(false);
+		AndroidJNI.DeleteGlobalRef(obj_Activity);
+		AndroidJNI.DeleteGlobalRef(cls_OurAppNameActivityClass);
 	}
 	// Update is called once per frame
 	void Update ()

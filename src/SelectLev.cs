@@ -110,9 +110,9 @@ public class SelectLev : MonoBehaviour {
 		     
 		System.IntPtr fid_activity = AndroidJNI.GetStaticFieldID(cls_UnityPlayer,"currentActivity","Landroid/app/Activity;");     
 		     
-		obj_Activity = AndroidJNI.GetStaticObjectField(cls_UnityPlayer,fid_activity);     
+		obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer,fid_activity));     
 		     
-		cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive");     
+		cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive"));     
 				    
 	}     
 	     
@@ -269,6 +269,8 @@ public class SelectLev : MonoBehaviour {
 	void OnDestroy()
 	{
 		DisplayAd (false);
+		AndroidJNI.DeleteGlobalRef(obj_Activity);
+		AndroidJNI.DeleteGlobalRef(cls_OurAppNameActivityClass);
 	}
 
 	//绘制场景

@@ -73,6 +73,8 @@ public class SkaterCamera : MonoBehaviour
 		if(GlobalScript.GetMusic() == 1) {
 			GlobalScript.PlaySelbg();
 		}
+		AndroidJNI.DeleteGlobalRef(obj_Activity);
+		AndroidJNI.DeleteGlobalRef(cls_OurAppNameActivityClass);
 	}
 
 	/*
@@ -165,10 +167,10 @@ public class SkaterCamera : MonoBehaviour
 		////--使用这个class对象来获取静态变量的 ID 
 		IntPtr fieldIDcurrentActivity = AndroidJNI.GetStaticFieldID(classUnityPlayer, "currentActivity", "Landroid/app/Activity;");
 		////--获取静态变量的值
-		obj_Activity = AndroidJNI.GetStaticObjectField(classUnityPlayer, fieldIDcurrentActivity);
+		obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(classUnityPlayer, fieldIDcurrentActivity));
 		// The Java class path must match the host activity class; if FindClass fails, every
 		// IsInstanceOf check below is false and all ad and rate calls silently do nothing.
-		cls_OurAppNameActivityClass = AndroidJNI.FindClass ("com/eltania/game/bmxriderhero/UnityActive");
+		cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass ("com/eltania/game/bmxriderhero/UnityActive"));
 
     }
 	

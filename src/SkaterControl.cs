@@ -709,7 +709,7 @@ public class SkaterControl : MonoBehaviour {
 		if( obj.gameObject.name.IndexOf( "CupPre" ) >= 0 ) {	
 			DealGoldCup(obj);
 		}
-		if( obj.gameObject.name.IndexOf( "JumpIntroTrigger" ) >= 0 && getState()==RoleState.START) {	
+		if( obj.gameObject.name.IndexOf( "JumpIntroTrigger" ) >= 0 && getState()==RoleState.RUN) {	
 			DisplayJumpIntro();
 		}
 	}

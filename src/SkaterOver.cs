@@ -63,8 +63,14 @@ public class SkaterOver : MonoBehaviour
 	{
 		IntPtr intPtr = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
 		IntPtr staticFieldID = AndroidJNI.GetStaticFieldID(intPtr, "currentActivity", "Landroid/app/Activity;");
-		this.obj_Activity = AndroidJNI.GetStaticObjectField(intPtr, staticFieldID);
-		this.cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive");
+		this.obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(intPtr, staticFieldID));
+		this.cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive"));
+	}
+
+	private void OnDestroy()
+	{
+		AndroidJNI.DeleteGlobalRef(this.obj_Activity);
+		AndroidJNI.DeleteGlobalRef(this.cls_OurAppNameActivityClass);
 	}
 
 	private void SubmitData(int Score, int Num)

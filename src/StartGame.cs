@@ -61,8 +61,14 @@ public class StartGame : MonoBehaviour
 	{
 		IntPtr intPtr = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
 		IntPtr staticFieldID = AndroidJNI.GetStaticFieldID(intPtr, "currentActivity", "Landroid/app/Activity;");
-		this.obj_Activity = AndroidJNI.GetStaticObjectField(intPtr, staticFieldID);
-		this.cls_OurAppNameActivityClass = AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive");
+		this.obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(intPtr, staticFieldID));
+		this.cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive"));
+	}
+
+	private void OnDestroy()
+	{
+		AndroidJNI.DeleteGlobalRef(this.obj_Activity);
+		AndroidJNI.DeleteGlobalRef(this.cls_OurAppNameActivityClass);
 	}
 
 	private void DisplayAd(bool bdis)
@@ -184,9 +190,9 @@ public class StartGame : MonoBehaviour
 	private void OnGUI()
 	{
 		GUI.skin = this.mGUISkin;
-		// On Android, Escape reports the back key; it goes to the host instead of quitting. It
-		// runs on every OnGUI event, so it can fire more than once per press.
-		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
+		// On Android, Escape reports the back key; it goes to the host instead of quitting. It is
+		// taken on the repaint event alone, which comes once a frame, so a press makes one call.
+		if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape) && Event.current.type == EventType.Repaint)
 		{
 			this.CallAdSplash();
 		}

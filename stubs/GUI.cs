@@ -1,5 +1,6 @@
-// Stand-in for the game engine's immediate-mode GUI (GUI, GUISkin, Texture): nothing is drawn; each
-// call of a frame is kept in a list, and a button answers true when the host's tap is on it.
+// Stand-in for the game engine's immediate-mode GUI (GUI, GUISkin, Texture, Event): nothing is drawn;
+// OnGUI runs for a layout pass and a repaint pass each frame, each call of the repaint pass is kept in
+// a list, and a button answers true when the host's tap is on it.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,6 +13,20 @@ namespace UnityEngine
 
 	public class GUISkin : Object
 	{
+	}
+
+	public enum EventType
+	{
+		Layout,
+		Repaint
+	}
+
+	public class Event
+	{
+		// [set by the host] the pass that OnGUI runs for
+		public static Event current = new Event();
+
+		public EventType type = EventType.Repaint;
 	}
 
 	public static class GUI
@@ -56,6 +71,8 @@ namespace UnityEngine
 
 		private static bool Draw(string kind, Rect position, Texture image, string style)
 		{
+			if (Event.current.type != EventType.Repaint)
+				return false;
 			drawn.Add((kind, position, style, image == null ? null : image.name));
 			if (kind != "Button" || tap != style + "#" + drawn.Count(d => d.kind == "Button" && d.style == style))
 				return false;

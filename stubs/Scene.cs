@@ -10,14 +10,18 @@ namespace UnityEngine
 	{
 		public string name;
 
-		// [for the host] destroys asked for with a delay, and the time each is due
+		// [for the host] destroys asked for, and the time each is due; none is done before its frame ends
 		public static List<KeyValuePair<Object, float>> delayed = new List<KeyValuePair<Object, float>>();
 
 		public static void Destroy(Object obj, float t = 0)
 		{
-			if (t > 0)
-				delayed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
-			else if (obj is GameObject)
+			delayed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+		}
+
+		// [for the host] a destroy that is done now
+		public static void DestroyImmediate(Object obj)
+		{
+			if (obj is GameObject)
 				((GameObject)obj).Remove();
 			else
 				((Component)obj).gameObject.components.Remove((Component)obj);

@@ -25,7 +25,7 @@ public class JobTests : HostTest
 		Assert.Equal(0, PlayerPrefs.GetInt("RiderStoreSound"));
 
 		Assert.Contains("calls: gaShowMoreGame()", host.Do("tap BMore"));
-		Assert.Contains("calls: adsplashActivty()", host.Do("back"));
+		Assert.EndsWith("calls: adsplashActivty()", host.Do("back"));
 		Assert.Contains("scene: SelLevel", host.Do("tap BStart"));
 	}
 
@@ -99,7 +99,13 @@ public class JobTests : HostTest
 		Assert.Equal(SkaterControl.RoleState.START, skater.getState());
 		Assert.Contains("Role:RideForce", host.Do("tap fire"));
 		Assert.Equal(SkaterControl.RoleState.RUN, skater.getState());
-		Assert.False(Get<Rigidbody>("Role").isKinematic);
+		Rigidbody body = Get<Rigidbody>("Role");
+		Assert.False(body.isKinematic);
+		Assert.Contains("TapJump:TapJump", host.Do("touch JumpIntroTrigger"));
+		Assert.True(body.isKinematic);
+		host.Do("tap jump");
+		Assert.False(body.isKinematic);
+		Assert.Equal(600, body.velocity.y);
 
 		host.Do("touch GoldCoin1");
 		host.Do("touch CupPre1");
@@ -189,7 +195,7 @@ public class JobTests : HostTest
 		host.Do("move Role 3000 0");
 		string results = host.Do("open SkaterOver");
 		Assert.Equal(3100, Get<RidderGlobalVar>("GlobalOb").GetScore());
-		Assert.Contains("GameOVer Num23 Num20 Num20 Num20 Num21 Num20 Num20 Num21 Num23 Num20 [again]", results);
+		Assert.Contains("GameOVer Num23 Num20 Num20 Num20 Num21 Num20 Num20 Num21 Num23 Num23 Num21 Num20 Num20 [again]", results);
 
 		Assert.Contains("calls: submitscore(3100,1)", host.Do("tap submit"));
 		Assert.Contains("scene: Level11", host.Do("tap again"));
@@ -216,9 +222,9 @@ public class JobTests : HostTest
 
 		emitter.transform.position = new Vector3(100, 0, 0);
 		Assert.Equal(100, following.transform.position.x);
-		host.Do("wait 0.9");
+		host.Do("wait 0.4");
 		Assert.Contains(following.gameObject, GameObject.live);
-		host.Do("wait 0.2");
+		host.Do("wait 0.7");
 		Assert.DoesNotContain(following.gameObject, GameObject.live);
 		Assert.DoesNotContain(placed.gameObject, GameObject.live);
 	}
