@@ -100,7 +100,7 @@ public class Over : MonoBehaviour
 		if(AndroidJNI.IsInstanceOf(obj_Activity,cls_OurAppNameActivityClass)){
 			jvalue[] jniva=new jvalue[1];
 			jniva[0].i=Score;
-			bres=(bool)AndroidJNI.CallBooleanMethod(obj_Activity, FeID,jniva);
+			bres=AndroidJNI.CallBooleanMethod(obj_Activity, FeID,jniva);
 		}
 		else{
 		}	

@@ -585,7 +585,6 @@ public class SkaterControl : MonoBehaviour {
 			NowDownForce += mDownForce;
 			
 			if(mState==RoleState.RUN){
-				NowAdd=NowAdd;
 				// For 2 s after the last speed press the wheels drive up to 450 (max minus 50).
 				// After that they drive only up to 200, and above that only a small 0.6 torque is
 				// kept.
@@ -659,7 +658,7 @@ public class SkaterControl : MonoBehaviour {
 		
 		// The 0.5 s guard, stamped via SetCollTime, stops repeated trigger entries from counting
 		// the same coin twice.
-		float collTime = ((Coin)obj.gameObject.GetComponent<Coin>()).GetCollTime();
+		float collTime = obj.gameObject.GetComponent<Coin>().GetCollTime();
 		if (Time.time - collTime>0.5f)
 		{
 			GameObject CoinObj = obj.gameObject;
@@ -672,7 +671,7 @@ public class SkaterControl : MonoBehaviour {
 			mLevelData.mCoin++;
 			if(bSound==1)
 				AudiEatSource.Play();
-			((Coin)obj.gameObject.GetComponent<Coin>()).SetCollTime();
+			obj.gameObject.GetComponent<Coin>().SetCollTime();
 			
 			GameObject ANum = GameObject.Instantiate(ANumOne) as GameObject;
 			ANum.transform.position = new Vector3(obj.transform.position.x+100,obj.transform.position.y+100,ANum.transform.position.z); 
@@ -682,7 +681,7 @@ public class SkaterControl : MonoBehaviour {
 	
 	void DealGoldCup( Collider obj ) {
 		
-		float collTime = ((Coin)obj.gameObject.GetComponent<Coin>()).GetCollTime();
+		float collTime = obj.gameObject.GetComponent<Coin>().GetCollTime();
 		if (Time.time - collTime>0.5f)
 		{
 			GameObject CoinObj = obj.gameObject;
@@ -693,7 +692,7 @@ public class SkaterControl : MonoBehaviour {
 			mLevelData.mCup++;
 			if(bSound==1)
 				AudiEatSource.Play();
-			((Coin)obj.gameObject.GetComponent<Coin>()).SetCollTime();
+			obj.gameObject.GetComponent<Coin>().SetCollTime();
 			
 			GameObject ANum = GameObject.Instantiate(ANumFive) as GameObject;
 			ANum.transform.position = new Vector3(obj.transform.position.x+100,obj.transform.position.y+100,ANum.transform.position.z); 
@@ -755,7 +754,7 @@ public class SkaterControl : MonoBehaviour {
 			return;
 		}
 		bool mbDeadOver=false;
-		if((GameObject)camera==null){
+		if(camera==null){
 			camera = GameObject.Find("Main Camera");
 			CameraScript = (SkaterCamera)camera.GetComponent(typeof(SkaterCamera));
 		}

@@ -25,7 +25,7 @@ public class SkaterOver : MonoBehaviour
 	{
 		// Centres three 140-wide slots spaced by mDis; with a width of 854 this gives 427 - 225 =
 		// 202.
-		this.mStartPos = (float)(Screen.width / 2) - 3f * (140f + this.mDis) / 2f;
+		this.mStartPos = Screen.width / 2 - 3f * (140f + this.mDis) / 2f;
 		GameObject gameObject = GameObject.Find("GlobalOb");
 		this.audio = gameObject.GetComponent<AudioSource>();
 		this.GlobalScript = (RidderGlobalVar)gameObject.GetComponent(typeof(RidderGlobalVar));
@@ -109,7 +109,7 @@ public class SkaterOver : MonoBehaviour
 	private void OnGUI()
 	{
 		GUI.skin = this.mGUISkin;
-		GUI.Box(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), string.Empty, "GameOVer");
+		GUI.Box(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, "GameOVer");
 
 		int num = this.GlobalScript.GetDistance();
 		// Layout constants are in an 854x480 reference space and are scaled by Wbili/Hbili, which
@@ -122,7 +122,7 @@ public class SkaterOver : MonoBehaviour
 		{
 			// Each digit is floor(num / 10^i) % 10. For num = 4075 and i = 2: 40 % 10 = 0, and it
 			// draws because an earlier digit was nonzero.
-			int num3 = (int)((double)num / System.Math.Pow(10.0, (double)i));
+			int num3 = (int)(num / System.Math.Pow(10.0, i));
 			if (!flag && num3 != 0)
 			{
 				flag = true;
@@ -140,7 +140,7 @@ public class SkaterOver : MonoBehaviour
 		// quotient reaches 0, so a value of 0 still shows one "0".
 		for (int j = 0; j < 8; j++)
 		{
-			int num3 = (int)((double)num / System.Math.Pow(10.0, (double)j));
+			int num3 = (int)(num / System.Math.Pow(10.0, j));
 			if (num3 != 0 || j == 0)
 			{
 				GUI.Label(new Rect(num2, 150f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + num3 % 10);
@@ -152,7 +152,7 @@ public class SkaterOver : MonoBehaviour
 		num2 = 300f * this.GlobalScript.GetWbili();
 		for (int k = 0; k < 8; k++)
 		{
-			int num3 = (int)((double)num / System.Math.Pow(10.0, (double)k));
+			int num3 = (int)(num / System.Math.Pow(10.0, k));
 			if (num3 != 0 || k == 0)
 			{
 				GUI.Label(new Rect(num2, 240f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + num3 % 10);
@@ -165,7 +165,7 @@ public class SkaterOver : MonoBehaviour
 		flag = false;
 		for (int l = 7; l >= 0; l--)
 		{
-			int num3 = (int)((double)num / System.Math.Pow(10.0, (double)l));
+			int num3 = (int)(num / System.Math.Pow(10.0, l));
 			if (!flag && num3 != 0)
 			{
 				flag = true;
@@ -179,21 +179,21 @@ public class SkaterOver : MonoBehaviour
 
 		// All three buttons sit above the banner ad by subtracting the ad height stored in the
 		// global object.
-		if (GUI.Button(new Rect((float)(Screen.width / 2) - 70f * this.GlobalScript.GetWbili(), (float)Screen.height - 58f * this.GlobalScript.GetHbili() - this.GlobalScript.getAdHeight(), 140f * this.GlobalScript.GetWbili(), 43f * this.GlobalScript.GetHbili()), string.Empty, "again"))
+		if (GUI.Button(new Rect(Screen.width / 2 - 70f * this.GlobalScript.GetWbili(), Screen.height - 58f * this.GlobalScript.GetHbili() - this.GlobalScript.getAdHeight(), 140f * this.GlobalScript.GetWbili(), 43f * this.GlobalScript.GetHbili()), string.Empty, "again"))
 		{
 			this.audio.Play();
 			this.DisplayAd(false);
 			Application.LoadLevel("Level11");
 		}
 
-		if (GUI.Button(new Rect((float)(Screen.width / 2) - 220f * this.GlobalScript.GetWbili(), (float)Screen.height - 58f * this.GlobalScript.GetHbili() - this.GlobalScript.getAdHeight(), 140f * this.GlobalScript.GetWbili(), 43f * this.GlobalScript.GetHbili()), string.Empty, "submit"))
+		if (GUI.Button(new Rect(Screen.width / 2 - 220f * this.GlobalScript.GetWbili(), Screen.height - 58f * this.GlobalScript.GetHbili() - this.GlobalScript.getAdHeight(), 140f * this.GlobalScript.GetWbili(), 43f * this.GlobalScript.GetHbili()), string.Empty, "submit"))
 		{
 			this.audio.Play();
 			// Submits the best score, not the score shown for this run.
 			this.SubmitData(this.GlobalScript.GetBestScore(), this.GlobalScript.GetGoldCoin());
 		}
 
-		if (GUI.Button(new Rect((float)(Screen.width / 2) + 80f * this.GlobalScript.GetWbili(), (float)Screen.height - 58f * this.GlobalScript.GetHbili() - this.GlobalScript.getAdHeight(), 140f * this.GlobalScript.GetWbili(), 43f * this.GlobalScript.GetHbili()), string.Empty, "menu"))
+		if (GUI.Button(new Rect(Screen.width / 2 + 80f * this.GlobalScript.GetWbili(), Screen.height - 58f * this.GlobalScript.GetHbili() - this.GlobalScript.getAdHeight(), 140f * this.GlobalScript.GetWbili(), 43f * this.GlobalScript.GetHbili()), string.Empty, "menu"))
 		{
 			this.audio.Play();
 			if (!this.ShowRateDlg(this.GlobalScript.GetScore()))

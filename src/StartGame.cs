@@ -44,12 +44,12 @@ public class StartGame : MonoBehaviour
 		this.GlobalScript = (RidderGlobalVar)gameObject.GetComponent(typeof(RidderGlobalVar));
 		// Ad size scales with screen height from a 320x50 banner at a height of 320; at a height
 		// of 480 that is 480x75.
-		this.GlobalScript.SetAdWidth((int)(320f * ((float)Screen.height / 320f)));
-		this.GlobalScript.SetAdHeight((int)(50f * ((float)Screen.height / 320f)));
+		this.GlobalScript.SetAdWidth((int)(320f * (Screen.height / 320f)));
+		this.GlobalScript.SetAdHeight((int)(50f * (Screen.height / 320f)));
 		// Stores the scale factors against an 854x480 reference; later screens multiply their
 		// layout constants by these.
-		this.GlobalScript.SetWbili((float)Screen.width / 854f);
-		this.GlobalScript.SetHbili((float)Screen.height / 480f);
+		this.GlobalScript.SetWbili(Screen.width / 854f);
+		this.GlobalScript.SetHbili(Screen.height / 480f);
 		// The thread is attached and the Java handles are looked up before CallAdDisplay, which
 		// needs both.
 		AndroidJNI.AttachCurrentThread();
@@ -115,7 +115,7 @@ public class StartGame : MonoBehaviour
 			// Passes the pixel distance from the screen bottom to the point half a screen plus 160
 			// scaled units plus the ad height down. At 854x480 with an ad height of 75 that is 480
 			// - (240 + 160 + 75) = 5.
-			array[0].i = Screen.height - (int)((float)(Screen.height / 2) + 160f * this.GlobalScript.GetHbili() + this.GlobalScript.getAdHeight());
+			array[0].i = Screen.height - (int)(Screen.height / 2 + 160f * this.GlobalScript.GetHbili() + this.GlobalScript.getAdHeight());
 			AndroidJNI.CallVoidMethod(this.obj_Activity, methodID, array);
 		}
 	}
@@ -197,9 +197,9 @@ public class StartGame : MonoBehaviour
 			this.CallAdSplash();
 		}
 
-		GUI.Box(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), string.Empty, "StartBg");
+		GUI.Box(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, "StartBg");
 
-		if (GUI.Button(new Rect((float)(Screen.width / 2) + 30f * this.GlobalScript.GetWbili(), (float)(Screen.height / 2) + 70f * this.GlobalScript.GetHbili(), 260f * this.GlobalScript.GetWbili(), 80f * this.GlobalScript.GetHbili()), string.Empty, "BStart"))
+		if (GUI.Button(new Rect(Screen.width / 2 + 30f * this.GlobalScript.GetWbili(), Screen.height / 2 + 70f * this.GlobalScript.GetHbili(), 260f * this.GlobalScript.GetWbili(), 80f * this.GlobalScript.GetHbili()), string.Empty, "BStart"))
 		{
 			this.PlayPressSound();
 			this.DisplayAd(false);
@@ -211,14 +211,14 @@ public class StartGame : MonoBehaviour
 		{
 			// The button shows the current state. Tapping it writes the opposite value and stops
 			// or starts the background track.
-			if (GUI.Button(new Rect((float)(Screen.width / 2) + 320f * this.GlobalScript.GetWbili(), (float)(Screen.height / 2) + 0f * this.GlobalScript.GetHbili(), 65f * this.GlobalScript.GetWbili(), 65f * this.GlobalScript.GetHbili()), string.Empty, "BMusicOn"))
+			if (GUI.Button(new Rect(Screen.width / 2 + 320f * this.GlobalScript.GetWbili(), Screen.height / 2 + 0f * this.GlobalScript.GetHbili(), 65f * this.GlobalScript.GetWbili(), 65f * this.GlobalScript.GetHbili()), string.Empty, "BMusicOn"))
 			{
 				this.PlayPressSound();
 				this.GlobalScript.SetMusic(0);
 				this.GlobalScript.StopSelBg();
 			}
 		}
-		else if (this.GlobalScript.GetMusic() == 0 && GUI.Button(new Rect((float)(Screen.width / 2) + 320f * this.GlobalScript.GetWbili(), (float)(Screen.height / 2) + 0f * this.GlobalScript.GetHbili(), 65f * this.GlobalScript.GetWbili(), 65f * this.GlobalScript.GetHbili()), string.Empty, "BMusicOff"))
+		else if (this.GlobalScript.GetMusic() == 0 && GUI.Button(new Rect(Screen.width / 2 + 320f * this.GlobalScript.GetWbili(), Screen.height / 2 + 0f * this.GlobalScript.GetHbili(), 65f * this.GlobalScript.GetWbili(), 65f * this.GlobalScript.GetHbili()), string.Empty, "BMusicOff"))
 		{
 			this.PlayPressSound();
 			this.GlobalScript.SetMusic(1);
@@ -227,19 +227,19 @@ public class StartGame : MonoBehaviour
 
 		if (this.GlobalScript.GetSound() == 1)
 		{
-			if (GUI.Button(new Rect((float)(Screen.width / 2) + 320f * this.GlobalScript.GetWbili(), (float)(Screen.height / 2) + 90f * this.GlobalScript.GetHbili(), 65f * this.GlobalScript.GetWbili(), 65f * this.GlobalScript.GetHbili()), string.Empty, "BSoundOn"))
+			if (GUI.Button(new Rect(Screen.width / 2 + 320f * this.GlobalScript.GetWbili(), Screen.height / 2 + 90f * this.GlobalScript.GetHbili(), 65f * this.GlobalScript.GetWbili(), 65f * this.GlobalScript.GetHbili()), string.Empty, "BSoundOn"))
 			{
 				this.PlayPressSound();
 				this.GlobalScript.SetSound(0);
 			}
 		}
-		else if (this.GlobalScript.GetSound() == 0 && GUI.Button(new Rect((float)(Screen.width / 2) + 320f * this.GlobalScript.GetWbili(), (float)(Screen.height / 2) + 90f * this.GlobalScript.GetHbili(), 65f * this.GlobalScript.GetWbili(), 65f * this.GlobalScript.GetHbili()), string.Empty, "BSoundOff"))
+		else if (this.GlobalScript.GetSound() == 0 && GUI.Button(new Rect(Screen.width / 2 + 320f * this.GlobalScript.GetWbili(), Screen.height / 2 + 90f * this.GlobalScript.GetHbili(), 65f * this.GlobalScript.GetWbili(), 65f * this.GlobalScript.GetHbili()), string.Empty, "BSoundOff"))
 		{
 			this.PlayPressSound();
 			this.GlobalScript.SetSound(1);
 		}
 
-		if (GUI.Button(new Rect(0f, (float)Screen.height - 145f * this.GlobalScript.GetHbili(), 180f * this.GlobalScript.GetWbili(), 145f * this.GlobalScript.GetHbili()), string.Empty, "BMore"))
+		if (GUI.Button(new Rect(0f, Screen.height - 145f * this.GlobalScript.GetHbili(), 180f * this.GlobalScript.GetWbili(), 145f * this.GlobalScript.GetHbili()), string.Empty, "BMore"))
 		{
 			this.PlayPressSound();
 			this.CallMoreActivity();
