@@ -26,9 +26,9 @@ public class SkaterOver : MonoBehaviour
 		// Centres three 140-wide slots spaced by mDis; with a width of 854 this gives 427 - 225 =
 		// 202.
 		this.mStartPos = Screen.width / 2 - 3f * (140f + this.mDis) / 2f;
-		GameObject gameObject = GameObject.Find("GlobalOb");
-		this.audio = gameObject.GetComponent<AudioSource>();
-		this.GlobalScript = (RidderGlobalVar)gameObject.GetComponent(typeof(RidderGlobalVar));
+		GameObject GlobalOb = GameObject.Find("GlobalOb");
+		this.audio = GlobalOb.GetComponent<AudioSource>();
+		this.GlobalScript = (RidderGlobalVar)GlobalOb.GetComponent(typeof(RidderGlobalVar));
 		// As in StartGame, the thread is attached and the Java handles are looked up before the
 		// JNI helpers below use them.
 		AndroidJNI.AttachCurrentThread();
@@ -61,9 +61,9 @@ public class SkaterOver : MonoBehaviour
 
 	private void InitAndroidCall()
 	{
-		IntPtr intPtr = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
-		IntPtr staticFieldID = AndroidJNI.GetStaticFieldID(intPtr, "currentActivity", "Landroid/app/Activity;");
-		this.obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(intPtr, staticFieldID));
+		IntPtr cls_UnityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
+		IntPtr fid_activity = AndroidJNI.GetStaticFieldID(cls_UnityPlayer, "currentActivity", "Landroid/app/Activity;");
+		this.obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer, fid_activity));
 		this.cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive"));
 	}
 
@@ -111,69 +111,69 @@ public class SkaterOver : MonoBehaviour
 		GUI.skin = this.mGUISkin;
 		GUI.Box(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, "GameOVer");
 
-		int num = this.GlobalScript.GetDistance();
+		int value = this.GlobalScript.GetDistance();
 		// Layout constants are in an 854x480 reference space and are scaled by Wbili/Hbili, which
 		// StartGame sets.
-		float num2 = 565f * this.GlobalScript.GetWbili();
-		bool flag = false;
+		float posx = 565f * this.GlobalScript.GetWbili();
+		bool bFind = false;
 		// Draws left to right from the highest of 8 digits, skipping leading zeros. Digit 0 always
 		// draws, so a distance of 0 shows "0". Values over 99,999,999 lose their top digits.
 		for (int i = 7; i >= 0; i--)
 		{
-			// Each digit is floor(num / 10^i) % 10. For num = 4075 and i = 2: 40 % 10 = 0, and it
-			// draws because an earlier digit was nonzero.
-			int num3 = (int)(num / System.Math.Pow(10.0, i));
-			if (!flag && num3 != 0)
+			// Each digit is floor(value / 10^i) % 10. For value = 4075 and i = 2: 40 % 10 = 0, and
+			// it draws because an earlier digit was nonzero.
+			int quotient = (int)(value / System.Math.Pow(10.0, i));
+			if (!bFind && quotient != 0)
 			{
-				flag = true;
+				bFind = true;
 			}
-			if (num3 != 0 || flag || i == 0)
+			if (quotient != 0 || bFind || i == 0)
 			{
-				GUI.Label(new Rect(num2, 150f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + num3 % 10);
-				num2 += 20f * this.GlobalScript.GetWbili();
+				GUI.Label(new Rect(posx, 150f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + quotient % 10);
+				posx += 20f * this.GlobalScript.GetWbili();
 			}
 		}
 
-		num = this.GlobalScript.GetGoldCoin();
-		num2 = 300f * this.GlobalScript.GetWbili();
+		value = this.GlobalScript.GetGoldCoin();
+		posx = 300f * this.GlobalScript.GetWbili();
 		// Draws right to left from the ones digit, stepping left. The loop stops drawing once the
 		// quotient reaches 0, so a value of 0 still shows one "0".
 		for (int j = 0; j < 8; j++)
 		{
-			int num3 = (int)(num / System.Math.Pow(10.0, j));
-			if (num3 != 0 || j == 0)
+			int quotient = (int)(value / System.Math.Pow(10.0, j));
+			if (quotient != 0 || j == 0)
 			{
-				GUI.Label(new Rect(num2, 150f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + num3 % 10);
-				num2 -= 20f * this.GlobalScript.GetWbili();
+				GUI.Label(new Rect(posx, 150f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + quotient % 10);
+				posx -= 20f * this.GlobalScript.GetWbili();
 			}
 		}
 
-		num = this.GlobalScript.GetScore();
-		num2 = 300f * this.GlobalScript.GetWbili();
+		value = this.GlobalScript.GetScore();
+		posx = 300f * this.GlobalScript.GetWbili();
 		for (int k = 0; k < 8; k++)
 		{
-			int num3 = (int)(num / System.Math.Pow(10.0, k));
-			if (num3 != 0 || k == 0)
+			int quotient = (int)(value / System.Math.Pow(10.0, k));
+			if (quotient != 0 || k == 0)
 			{
-				GUI.Label(new Rect(num2, 240f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + num3 % 10);
-				num2 -= 20f * this.GlobalScript.GetWbili();
+				GUI.Label(new Rect(posx, 240f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + quotient % 10);
+				posx -= 20f * this.GlobalScript.GetWbili();
 			}
 		}
 
-		num = this.GlobalScript.GetStoreScore();
-		num2 = 565f * this.GlobalScript.GetWbili();
-		flag = false;
+		value = this.GlobalScript.GetStoreScore();
+		posx = 565f * this.GlobalScript.GetWbili();
+		bFind = false;
 		for (int l = 7; l >= 0; l--)
 		{
-			int num3 = (int)(num / System.Math.Pow(10.0, l));
-			if (!flag && num3 != 0)
+			int quotient = (int)(value / System.Math.Pow(10.0, l));
+			if (!bFind && quotient != 0)
 			{
-				flag = true;
+				bFind = true;
 			}
-			if (num3 != 0 || flag || l == 0)
+			if (quotient != 0 || bFind || l == 0)
 			{
-				GUI.Label(new Rect(num2, 240f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + num3 % 10);
-				num2 += 20f * this.GlobalScript.GetWbili();
+				GUI.Label(new Rect(posx, 240f * this.GlobalScript.GetHbili(), 20f * this.GlobalScript.GetWbili(), 26f * this.GlobalScript.GetHbili()), string.Empty, "Num2" + quotient % 10);
+				posx += 20f * this.GlobalScript.GetWbili();
 			}
 		}
 

@@ -39,9 +39,9 @@ public class StartGame : MonoBehaviour
 
 	private void Start()
 	{
-		GameObject gameObject = GameObject.Find("GlobalOb");
-		this.audio = gameObject.GetComponent<AudioSource>();
-		this.GlobalScript = (RidderGlobalVar)gameObject.GetComponent(typeof(RidderGlobalVar));
+		GameObject GlobalOb = GameObject.Find("GlobalOb");
+		this.audio = GlobalOb.GetComponent<AudioSource>();
+		this.GlobalScript = (RidderGlobalVar)GlobalOb.GetComponent(typeof(RidderGlobalVar));
 		// Ad size scales with screen height from a 320x50 banner at a height of 320; at a height
 		// of 480 that is 480x75.
 		this.GlobalScript.SetAdWidth((int)(320f * (Screen.height / 320f)));
@@ -59,9 +59,9 @@ public class StartGame : MonoBehaviour
 
 	private void InitAndroidCall()
 	{
-		IntPtr intPtr = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
-		IntPtr staticFieldID = AndroidJNI.GetStaticFieldID(intPtr, "currentActivity", "Landroid/app/Activity;");
-		this.obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(intPtr, staticFieldID));
+		IntPtr cls_UnityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
+		IntPtr fid_activity = AndroidJNI.GetStaticFieldID(cls_UnityPlayer, "currentActivity", "Landroid/app/Activity;");
+		this.obj_Activity = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(cls_UnityPlayer, fid_activity));
 		this.cls_OurAppNameActivityClass = AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive"));
 	}
 

@@ -52,9 +52,9 @@ public class Trigger : MonoBehaviour
 		// prefab's own position and is parented under ObMan.
 		if (go.transform.position.x > 19500f && go.transform.position.x < 39000f)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.PreRide) as GameObject;
-			gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
-			gameObject.transform.parent = this.mPreParent.transform;
+			GameObject ride = UnityEngine.Object.Instantiate(this.PreRide) as GameObject;
+			ride.transform.position = new Vector3(ride.transform.position.x, ride.transform.position.y, ride.transform.position.z);
+			ride.transform.parent = this.mPreParent.transform;
 		}
 	}
 }
