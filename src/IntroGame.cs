@@ -48,14 +48,14 @@ public	class	IntroGame : MonoBehaviour
 	}
 
 	void DisplayAd(bool	bdis){
-		System.IntPtr GoAdID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd",
+		System.IntPtr methodID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd",
 					"(Z)V");
 		// The call is skipped when the current activity is not the host's own subclass, so nothing
 		// happens outside that host.
 		if(AndroidJNI.IsInstanceOf(obj_Activity,cls_OurAppNameActivityClass)){
 			jvalue[] jniva=new jvalue[1];
 			jniva[0].z=bdis;
-			AndroidJNI.CallVoidMethod(obj_Activity, GoAdID,jniva); 
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID,jniva); 
 		}
 		else{
 		}

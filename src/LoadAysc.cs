@@ -42,25 +42,25 @@ public class LoadAysc : MonoBehaviour
 	}
 
 	void DisplayAd(bool	bdis){
-		System.IntPtr GoAdID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd",
+		System.IntPtr methodID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd",
 					"(Z)V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity,cls_OurAppNameActivityClass)){
 			jvalue[] jniva=new jvalue[1];
 			jniva[0].z=bdis;
-			AndroidJNI.CallVoidMethod(obj_Activity, GoAdID,jniva); 
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID,jniva); 
 		}
 		else{
 		}
 	}	
 	public void CallPlayPauseAd(){
-		System.IntPtr FeID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, 
+		System.IntPtr methodID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, 
 					"PlayPauseAd",
 					"(I)V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity,cls_OurAppNameActivityClass)){
 			jvalue[] jniva=new jvalue[1];
 			// The ad height is 320 reference units scaled to screen height.
 			jniva[0].i=(int)(320*GlobalScript.GetHbili());
-			AndroidJNI.CallVoidMethod(obj_Activity, FeID, jniva); 
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID, jniva); 
 		}
 		else{
 		}

@@ -63,12 +63,12 @@ public class Over : MonoBehaviour
 		mLD.mBestDis=PlayerPrefs.GetInt("BmxDrodDataLevel"+mLevel+"BDis");
 	}
 	void CallGoAd(){
-		System.IntPtr FeID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "GoGameAd",
+		System.IntPtr GoAdID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "GoGameAd",
 					"(I)V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity,cls_OurAppNameActivityClass)){
 			jvalue[] jniva=new jvalue[1];
 			jniva[0].i=0;
-			AndroidJNI.CallVoidMethod(obj_Activity, FeID,jniva); 
+			AndroidJNI.CallVoidMethod(obj_Activity, GoAdID,jniva); 
 		}
 		else{
 		}
@@ -82,25 +82,25 @@ public class Over : MonoBehaviour
 		cls_OurAppNameActivityClass= AndroidJNI.NewGlobalRef(AndroidJNI.FindClass("com/eltania/game/bmxriderhero/UnityActive"));
 	}
 	void DisplayAd(bool	bdis){
-		System.IntPtr GoAdID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd",
+		System.IntPtr methodID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd",
 					"(Z)V");
 		if(AndroidJNI.IsInstanceOf(obj_Activity,cls_OurAppNameActivityClass)){
 			jvalue[] jniva=new jvalue[1];
 			jniva[0].z=bdis;
-			AndroidJNI.CallVoidMethod(obj_Activity, GoAdID,jniva); 
+			AndroidJNI.CallVoidMethod(obj_Activity, methodID,jniva); 
 		}
 		else{
 		}
 	}
 	bool ShowRateDlg(int Score){
 		bool bres=false;
-		System.IntPtr FeID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, 
+		System.IntPtr methodID=AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, 
 					"StartRateDlg",
 					"(I)Z");
 		if(AndroidJNI.IsInstanceOf(obj_Activity,cls_OurAppNameActivityClass)){
 			jvalue[] jniva=new jvalue[1];
 			jniva[0].i=Score;
-			bres=AndroidJNI.CallBooleanMethod(obj_Activity, FeID,jniva);
+			bres=AndroidJNI.CallBooleanMethod(obj_Activity, methodID,jniva);
 		}
 		else{
 		}	

@@ -118,32 +118,32 @@ public class SelectLev : MonoBehaviour {
 	     
 	private void CallAdDisplay()     
 	{     
-		System.IntPtr mid_getAdText = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartSelAd", "()V");     
+		System.IntPtr mid_StartSelAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "StartSelAd", "()V");     
 		     
 		// Skipped silently when the activity is not the expected class, so ads simply do not
 		// appear.
 		if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)){     
 			jvalue[] jval = new jvalue[1];    
 			jval[0].i = 0;       
-			AndroidJNI.CallVoidMethod(obj_Activity, mid_getAdText,jval);    
+			AndroidJNI.CallVoidMethod(obj_Activity, mid_StartSelAd,jval);    
 		}     
 	}     
 	     
 	private void DisplayAd(bool bdis)     
 	{     
-		System.IntPtr mid_getAdText = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd", "(Z)V");     
+		System.IntPtr mid_SetAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "SetAd", "(Z)V");     
 		     
 		if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)){     
 			
 			jvalue[] jval = new jvalue[1];    
 			jval[0].z = bdis;       
-			AndroidJNI.CallVoidMethod(obj_Activity, mid_getAdText,jval);    
+			AndroidJNI.CallVoidMethod(obj_Activity, mid_SetAd,jval);    
 		}     
 	}     
 
 	public void CallPlayPauseAd()     
 	{     
-		System.IntPtr mid_getAdText = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "PlayPauseAd", "(I)V");     
+		System.IntPtr mid_PlayPauseAd = AndroidJNI.GetMethodID(cls_OurAppNameActivityClass, "PlayPauseAd", "(I)V");     
 		
 		if (AndroidJNI.IsInstanceOf(obj_Activity, cls_OurAppNameActivityClass)){     
 			
@@ -151,7 +151,7 @@ public class SelectLev : MonoBehaviour {
 			// Scales a 320-unit height by the vertical ratio; with a ratio of 1.5 the value sent
 			// is 480.
 			jval[0].i = (int)(320 * GlobalScript.GetHbili());       
-			AndroidJNI.CallVoidMethod(obj_Activity, mid_getAdText,jval);    
+			AndroidJNI.CallVoidMethod(obj_Activity, mid_PlayPauseAd,jval);    
 		}     
 
 	}     
