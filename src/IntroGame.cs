@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Title screen: the Android back key quits to scene 0, Play opens level select, and More calls
+/// Help screen: the Android back key quits to scene 0, Play opens level select, and More calls
 /// into the host activity.
 /// </summary>
 public	class	IntroGame : MonoBehaviour

@@ -214,30 +214,30 @@ public class SelectLev : MonoBehaviour {
 			}
 
 		}
-		UpateLevelState();
+		UpdateLevelState();
 
 	}
 
 	//关卡数据 更新数据
-	void UpateLevelState()
+	void UpdateLevelState()
 	{
 		// Finds the first locked level and unlocks it if it is level 0 or the previous level is
 		// completed, so at most one level unlocks per call and progress stays in order.
-		int currentLeve = -1;
+		int currentLevel = -1;
 		for (int i = 0; i < 12; i++) {
 			if(LD[i].mState == 0)
 			{
-				currentLeve = i;
+				currentLevel = i;
 				break;
 			}
 		}
 
-		if (currentLeve == 0) {
-			LD[currentLeve].mState = 1;
-			PlayerPrefs.SetInt ("BmxDrodDataLevel" + currentLeve + "State", 1);
-				} else if (currentLeve > 0 && LD [currentLeve - 1].mState == 2) {
-			LD[currentLeve].mState = 1;
-			PlayerPrefs.SetInt ("BmxDrodDataLevel" + currentLeve + "State", 1);
+		if (currentLevel == 0) {
+			LD[currentLevel].mState = 1;
+			PlayerPrefs.SetInt ("BmxDrodDataLevel" + currentLevel + "State", 1);
+				} else if (currentLevel > 0 && LD [currentLevel - 1].mState == 2) {
+			LD[currentLevel].mState = 1;
+			PlayerPrefs.SetInt ("BmxDrodDataLevel" + currentLevel + "State", 1);
 				}
 
 	}

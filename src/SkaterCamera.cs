@@ -19,7 +19,7 @@ public class SkaterCamera : MonoBehaviour
 	bool bfire;
 	bool bjump;
 
-	bool bEnabeMutiTouch;
+	bool bEnableMultiTouch;
 	bool mJumpState;
 
 	float mStartPos;
@@ -198,7 +198,7 @@ public class SkaterCamera : MonoBehaviour
 		}
 	}
 
-	void DisplayCunAndHeart() { 
+	void DisplayCupAndHeart() { 
 		int lx = (int)(475 * GlobalScript.GetWbili());
 		int ly = (int)(25 * GlobalScript.GetHbili());
 		int lw = (int)(55 * GlobalScript.GetWbili());
@@ -220,9 +220,9 @@ public class SkaterCamera : MonoBehaviour
 		for(int i=1;i>=0;i--) {
 			// Dividing by 10^i and taking % 10 below picks one decimal digit, e.g. 47 / 10 = 4
 			// gives the tens digit.
-			int tcunSzie = SleData.mCup / (int)Math.Pow(10,i);
+			int quotient = SleData.mCup / (int)Math.Pow(10,i);
 			GUI.Label(new Rect(lx + (1-i)*lw, ly, lw, lh), "", 
-			          ("Num2" + tcunSzie%10));
+			          ("Num2" + quotient%10));
 		}
 
 		lx = (int)(569 * GlobalScript.GetWbili());
@@ -233,9 +233,9 @@ public class SkaterCamera : MonoBehaviour
 		
 		lx = (int)(585 * GlobalScript.GetWbili());
 		for(int i=1;i>=0;i--) {
-			int tcunSzie = SleData.mTCup / (int)Math.Pow(10,i);
+			int quotient = SleData.mTCup / (int)Math.Pow(10,i);
 			GUI.Label(new Rect(lx + (1-i)*lw, ly, lw, lh), "", 
-			          ("Num2" + tcunSzie%10));
+			          ("Num2" + quotient%10));
 		}
 		
 		lx = (int)(715 * GlobalScript.GetWbili());
@@ -345,9 +345,9 @@ public class SkaterCamera : MonoBehaviour
 		// Eight digits drawn from least significant, placed right to left by (8-i); scores above
 		// 99999999 lose their leading digits.
 		for(int i=0;i<8;i++) {
-			int tcunSzie = iScore / (int)Math.Pow(10,i);
+			int quotient = iScore / (int)Math.Pow(10,i);
 			GUI.Label(new Rect(kx + (8-i)*20 * GlobalScript.GetHbili(), (10+16)* GlobalScript.GetHbili(), 20* GlobalScript.GetHbili(), 26* GlobalScript.GetHbili()), "", 
-			          ("Num" + tcunSzie%10));
+			          ("Num" + quotient%10));
 		}
 		kx = 180 * GlobalScript.GetHbili();
 		float ky = (25+35) * GlobalScript.GetHbili();
@@ -377,7 +377,7 @@ public class SkaterCamera : MonoBehaviour
 							       }
 			
 		}
-		DisplayCunAndHeart();
+		DisplayCupAndHeart();
 
 		// Without multi-touch, IMGUI buttons fire once per click; with multi-touch, touch regions
 		// are tested by hand so fire and jump can be held together.

@@ -38,7 +38,7 @@ public class SkaterControl : MonoBehaviour {
 	
 	int bSound = 1;
 	int FaceState = 0;
-	float mHanppyStartTime;
+	float mHappyStartTime;
 	float mHappyLongTime = 2;
 	
 	RoleAction mActionState = RoleAction.IDLE;
@@ -65,7 +65,7 @@ public class SkaterControl : MonoBehaviour {
 	float NowAdd;
 	float NowDownForce;
 	float mTorque;
-	float NowShangForece;
+	float NowShangForce;
 	
 	GameObject mDust;
 	exSpriteAnimation mDustScript;
@@ -99,7 +99,7 @@ public class SkaterControl : MonoBehaviour {
 	
 	public int mLifeCount = 5;
 	Vector3[] GamePos;
-	float mDeadMaxAngele = 88;
+	float mDeadMaxAngle = 88;
 	float mDisMaxx = 6990;
 	float mDisMiny = -425;
 	public int EffectScore = 0;
@@ -192,7 +192,7 @@ public class SkaterControl : MonoBehaviour {
 		// The start time is set 5 seconds back, so the 2 second boost window (mAddTime) has
 		// already expired and the first ForceOver goes straight to idle.
 		mStartTime = Time.time-5f;
-		mHanppyStartTime = mStartTime;
+		mHappyStartTime = mStartTime;
 		
 		camera = GameObject.Find("Main Camera");
 		CameraScript = (SkaterCamera)camera.GetComponent(typeof(SkaterCamera));
@@ -337,9 +337,9 @@ public class SkaterControl : MonoBehaviour {
 			// eulerAngles.z is always in 0..360, so tests for negative z never match. Nose-up tilt
 			// is 5..90, and nose-down tilt wraps to values near 360.
 			if(!((transform.eulerAngles.z>5 && transform.eulerAngles.z<90))){
-				// For mHappyLongTime (2 s) after mHanppyStartTime the level face is 1 rather than
+				// For mHappyLongTime (2 s) after mHappyStartTime the level face is 1 rather than
 				// 0.
-				if((mHanppyStartTime + mHappyLongTime) < Time.time)
+				if((mHappyStartTime + mHappyLongTime) < Time.time)
 				{
 					FaceState = 0;
 				}
@@ -513,7 +513,7 @@ public class SkaterControl : MonoBehaviour {
 		NowAdd = 0;
 		NowDownForce = 0;
 		mTorque = 0;
-		NowShangForece = 0;
+		NowShangForce = 0;
 		JumpSelf();
 		
 		if(mState == RoleState.START){
